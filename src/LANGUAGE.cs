@@ -1,0 +1,11 @@
+/// <summary>
+/// There is no NONE member, so a default LANGUAGE is LANGUAGE_KOREAN.
+/// </summary>
+public enum LANGUAGE
+{
+    LANGUAGE_KOREAN,
+    LANGUAGE_ENGLISH,
+    LANGUAGE_JAPANESE,
+    LANGUAGE_CHINESESIMPLIFIED,
+    LANGUAGE_CHINESETRADITIONAL
+}
