@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using UnityEngine;
-using Stores;
 
 /// <summary>
 /// Format of the game-progress save file. The options are kept separately in SaveOptionData.
