@@ -46,7 +46,7 @@ namespace UnityEngine
 
         static GameObject CopyTree(GameObject source, Transform parent, Dictionary<object, object> map)
         {
-            var copy = new GameObject(source.name + "(Clone)", parent);
+            var copy = new GameObject(parent == null ? source.name + "(Clone)" : source.name, parent);
             copy.tag = source.tag;
             copy.activeSelf = source.activeSelf;
             map[source] = copy;
@@ -62,7 +62,6 @@ namespace UnityEngine
             }
             foreach (Transform child in source.transform.children)
                 CopyTree(child.gameObject, copy.transform, map);
-            if (parent == null) copy.name = source.name + "(Clone)";
             return copy;
         }
 
