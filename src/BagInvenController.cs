@@ -139,7 +139,7 @@ public class BagInvenController : MonoBehaviour
                                 case ABILITY.BUFFFRESH: // 신선
                                     if (GameData.instance.CheckBuff(ABILITY.DEBUFFWEAK) || GameData.instance.CheckBuff(ABILITY.DEBUFFAPRAXIC))
                                     {
-                                        return;
+                                        break;
                                     }
 
                                     if (!GameData.instance.CheckBuff(ABILITY.BUFFFRESH))

@@ -171,11 +171,9 @@ public class FileManager : MonoBehaviour
 
         newSaveData.gear = myData.gear;
 
-        // Writes by index into the existing newSaveData lists, so those lists need at least as
-        // many entries as the file has.
         for (int i = 0; i < myData.installSlot.Count; i++)
         {
-            newSaveData.installSlot[i] = myData.installSlot[i];
+            newSaveData.installSlot.Add(myData.installSlot[i]);
         }
 
         // Adds to whatever buffs newSaveData already holds rather than replacing them.
@@ -189,7 +187,7 @@ public class FileManager : MonoBehaviour
 
         for (int i = 0; i < myData.tutorial.Count; i++)
         {
-            newSaveData.tutorial[i] = myData.tutorial[i];
+            newSaveData.tutorial.Add(myData.tutorial[i]);
         }
 
         newSaveData.playTime = myData.playTime;

@@ -266,10 +266,9 @@ public class MoveProcess : MonoBehaviour {
             }
         }
 
-        // The loop order here differs from the usual Floyd-Warshall order.
-        for (int j = 0; j < MAX_NODE; j++)
+        for (int k = 0; k < MAX_NODE; k++)
         {
-            for (int k = 0; k < MAX_NODE; k++)
+            for (int j = 0; j < MAX_NODE; j++)
             {
                 for (int i = 0; i < MAX_NODE; i++)
                 {
