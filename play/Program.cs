@@ -155,13 +155,15 @@ public static class Program
         throw new CommandException("bad argument " + s + " for " + type.Name);
     }
 
-    /// <summary>A pointer click on the object's enabled click handlers, else OnMouseDown and OnMouseUp.</summary>
+    /// <summary>A touch: the pointer enters, clicks and leaves on the object's enabled click handlers, else OnMouseDown and OnMouseUp.</summary>
     public static void Tap(GameObject go)
     {
         List<IPointerClickHandler> handlers = Handlers<IPointerClickHandler>(go).ToList();
         Vector3 p = go.transform.position;
+        Each<IPointerEnterHandler>(go, h => h.OnPointerEnter(Pointer()));
         foreach (IPointerClickHandler h in handlers)
             Guard(() => h.OnPointerClick(new PointerEventData { position = new Vector2(p.x, p.y) }));
+        Each<IPointerExitHandler>(go, h => h.OnPointerExit(Pointer()));
         if (handlers.Count > 0) return;
         Engine.Message(go, "OnMouseDown");
         Engine.Message(go, "OnMouseUp");
