@@ -181,7 +181,9 @@ public static class Scenes
             if (t.name.EndsWith("Fx")) Obj("-Anim", t).gameObject.AddComponent<Animator>();
             else if (t.name != "Mental") t.gameObject.AddComponent<Slider>().maxValue = 100;
         Obj("-BagFx", Kids(hud[2], "Gold", "Menu", "BagIcon")[2]).gameObject.AddComponent<Animator>();
-        Transform zone = Kids(hud[3], "Day", "WeatherIcons", "Temp", "Clock", "-SearchLog")[4];
+        Transform[] downLeft = Kids(hud[3], "Day", "WeatherIcons", "Temp", "Clock", "-SearchLog");
+        Kids(downLeft[1], "-SunDay", "-SunNight", "-PartlyDay", "-PartlyNight", "-Cloudy", "-Rain", "-Storm", "-Wind", "-Snow", "-Fog");
+        Transform zone = downLeft[4];
         Kids(zone, "Title", "Log");
         for (int i = 0; i < 5; i++)
             Kids(Obj("-Trap" + i, hud[4]), "-Idle", "-Anim")[1].gameObject.AddComponent<Animator>();
