@@ -93,8 +93,9 @@ namespace UnityEngine
             if (v.GetType().IsDefined(typeof(SerializableAttribute), false) && !v.GetType().IsValueType)
             {
                 object n = RuntimeHelpers.GetUninitializedObject(v.GetType());
-                foreach (FieldInfo f in v.GetType().GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic))
-                    f.SetValue(n, CopyValue(f.GetValue(v), map));
+                for (Type t = v.GetType(); t != null; t = t.BaseType)
+                    foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+                        f.SetValue(n, CopyValue(f.GetValue(v), map));
                 return n;
             }
             return v;

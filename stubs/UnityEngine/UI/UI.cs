@@ -6,6 +6,7 @@ namespace UnityEngine.Events
 {
     public delegate void UnityAction();
 
+    [System.Serializable]
     public class UnityEvent
     {
         readonly List<UnityAction> listeners = new List<UnityAction>();
@@ -41,6 +42,7 @@ namespace UnityEngine.UI
     /// <summary>A click on the button invokes onClick.</summary>
     public class Button : Behaviour, IPointerClickHandler
     {
+        [System.Serializable]
         public class ButtonClickedEvent : Events.UnityEvent { }
         public ButtonClickedEvent onClick = new ButtonClickedEvent();
         public void OnPointerClick(PointerEventData eventData) { onClick.Invoke(); }
