@@ -171,10 +171,7 @@ public class FileManager : MonoBehaviour
 
         newSaveData.gear = myData.gear;
 
-        for (int i = 0; i < myData.installSlot.Count; i++)
-        {
-            newSaveData.installSlot.Add(myData.installSlot[i]);
-        }
+        newSaveData.installSlot = myData.installSlot;
 
         // Adds to whatever buffs newSaveData already holds rather than replacing them.
         for (int i = 0; i < myData.gameBuff.Count; i++)
@@ -185,10 +182,7 @@ public class FileManager : MonoBehaviour
 
         newSaveData.logData = myData.logData;
 
-        for (int i = 0; i < myData.tutorial.Count; i++)
-        {
-            newSaveData.tutorial.Add(myData.tutorial[i]);
-        }
+        newSaveData.tutorial = myData.tutorial;
 
         newSaveData.playTime = myData.playTime;
         newSaveData.endingState = myData.endingState;
