@@ -21,7 +21,6 @@ public class CommandException : Exception
 public static class Program
 {
     static readonly CultureInfo Inv = CultureInfo.InvariantCulture;
-    static readonly FieldInfo ComponentsField = typeof(GameObject).GetField("components", BindingFlags.Instance | BindingFlags.NonPublic);
 
     public static void Main(string[] args)
     {
@@ -116,15 +115,9 @@ public static class Program
         return found[0];
     }
 
-    /// <summary>The object's components as they are (GetComponent would add absent engine components).</summary>
-    public static List<Component> Components(GameObject go)
-    {
-        return ((List<Component>)ComponentsField.GetValue(go)).Where(c => c != null).ToList();
-    }
-
     static IEnumerable<T> Handlers<T>(GameObject go)
     {
-        return Components(go).Where(c => c is Behaviour b ? b.isActiveAndEnabled : go.activeInHierarchy).OfType<T>();
+        return go.GetComponents<Component>().Where(c => c is Behaviour b ? b.isActiveAndEnabled : go.activeInHierarchy).OfType<T>();
     }
 
     // ---- commands ----
@@ -133,7 +126,7 @@ public static class Program
     public static void Click(GameObject go, string method, string arg)
     {
         int count = arg == null ? 0 : 1;
-        foreach (Component c in Components(go))
+        foreach (Component c in go.GetComponents<Component>())
             foreach (MethodInfo m in c.GetType().GetMethods(BindingFlags.Instance | BindingFlags.Public))
             {
                 if (m.Name != method || m.GetParameters().Length != count) continue;
@@ -219,7 +212,7 @@ public static class Program
     {
         if (!go.activeSelf) return;
         sb.Append(' ', depth * 2).Append(go.name);
-        foreach (Component c in Components(go))
+        foreach (Component c in go.GetComponents<Component>())
         {
             if (c is Text t && !string.IsNullOrEmpty(t.text)) sb.Append(" \"").Append(t.text.Replace("\n", "\\n")).Append('"');
             else if (c is TextMesh m && !string.IsNullOrEmpty(m.text)) sb.Append(" \"").Append(m.text.Replace("\n", "\\n")).Append('"');

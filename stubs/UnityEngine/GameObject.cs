@@ -52,6 +52,15 @@ namespace UnityEngine
             return default(T);
         }
 
+        /// <summary>The components there are, in order; none is added.</summary>
+        public T[] GetComponents<T>()
+        {
+            var found = new List<T>();
+            foreach (Component c in components)
+                if (c is T t && !c.destroyed) found.Add(t);
+            return found.ToArray();
+        }
+
         public T AddComponent<T>() where T : Component { return (T)AddComponent(typeof(T)); }
 
         public Component AddComponent(Type type)
