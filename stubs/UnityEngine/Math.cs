@@ -7,7 +7,6 @@ namespace UnityEngine
     {
         public float x, y, z;
         public Vector3(float x, float y, float z) { this.x = x; this.y = y; this.z = z; }
-        public Vector3(float x, float y) : this(x, y, 0f) { }
         public static Vector3 zero { get { return new Vector3(0, 0, 0); } }
         public float magnitude { get { return (float)Math.Sqrt(x * x + y * y + z * z); } }
         public static float Distance(Vector3 a, Vector3 b) { return (a - b).magnitude; }
@@ -66,7 +65,6 @@ namespace UnityEngine
     public static class Time
     {
         public static float deltaTime { get { return Engine.frameTime; } }
-        public static float time { get { return Engine.time; } }
     }
 
     public static class Debug

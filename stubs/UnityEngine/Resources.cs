@@ -32,9 +32,8 @@ namespace UnityEngine
     {
         public AudioClip clip;
         public bool loop;
-        public bool isPlaying;
-        public void Play() { isPlaying = true; Console.WriteLine("sound: " + (clip == null ? "none" : clip.name)); }
-        public void Stop() { isPlaying = false; }
+        public void Play() { Console.WriteLine("sound: " + (clip == null ? "none" : clip.name)); }
+        public void Stop() { }
     }
 
     public class TextMesh : Component { public string text; }
