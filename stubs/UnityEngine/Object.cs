@@ -38,9 +38,7 @@ namespace UnityEngine
             GameObject copy = CopyTree(source, null, map);
             foreach (var pair in map)
                 if (pair.Key is Component from) CopyFields(from, (Component)pair.Value, map);
-            copy.transform.localPosition = source.transform.localPosition;
-            copy.transform.localScale = source.transform.localScale;
-            Engine.Activate(copy.transform, true);
+            if (copy.activeSelf) Engine.Activate(copy.transform, true);
             return (T)map[original];
         }
 
