@@ -62,6 +62,7 @@ public class ExploreTests : GameTest
         Assert.Equal(1, Bag.GetItemCount(item));
         Assert.Contains("sound: ITEMGET", Printed());
         Assert.Empty(Drops<DropItem>());
+        Assert.DoesNotContain(Engine.Roots, r => r.name.StartsWith("Item")); // a find is not a scene root
         Game.dropItems.Add(new BattleDropItem(184)); // battle loot, spawned when the battle has ended
         Game.stateData.isBattle = true;
         Run("wait 0.1", "tap Item184", "wait 0.1");
