@@ -61,6 +61,10 @@ public static class Program
                 case "drag": Need(w, 3); Drag(Find(w[1]), Find(w[2])); Engine.Frame(); break;
                 case "pan": Need(w, 4); Pan(Find(w[1]), Number(w[2]), Number(w[3])); break;
                 case "scroll": Need(w, 2); Input.scrollWheel = Number(w[1]); Engine.Frame(); break;
+                case "pause":
+                    foreach (bool paused in new[] { true, false })
+                        foreach (GameObject go in All().Where(o => o.activeInHierarchy).ToList()) Engine.Message(go, "OnApplicationPause", paused);
+                    Engine.Frame(); break;
                 case "show": Console.Write(Show(w.Length > 1 ? Find(w[1]) : null)); break;
                 default: throw new CommandException("unknown command " + w[0]);
             }
@@ -102,17 +106,26 @@ public static class Program
     }
 
     /// <summary>An object by its path from a scene root (`Canvas/PopupManager/Bag`) or by a name unique in the
-    /// scene (also as a path's first part); throws CommandException when unknown or ambiguous.</summary>
+    /// scene (also as a path's first part); `Name#2` is the second of siblings that share a name. Throws
+    /// CommandException when unknown or ambiguous.</summary>
     public static GameObject Find(string name)
     {
         string[] parts = name.Split('/');
-        List<GameObject> found = Engine.Roots.Where(r => r.name == parts[0]).ToList();
-        if (found.Count == 0) found = All().Where(o => o.name == parts[0]).ToList();
+        List<GameObject> found = Named(Engine.Roots, parts[0]).ToList();
+        if (found.Count == 0) found = All().GroupBy(o => o.transform.parent).SelectMany(g => Named(g, parts[0])).ToList();
         foreach (string part in parts.Skip(1))
-            found = found.SelectMany(Children).Where(c => c.name == part).ToList();
+            found = found.SelectMany(f => Named(Children(f), part)).ToList();
         if (found.Count == 0) throw new CommandException("no object " + name);
         if (found.Count > 1) throw new CommandException("ambiguous name " + name + " (" + found.Count + " objects): give its path");
         return found[0];
+    }
+
+    /// <summary>The siblings of that name, or with `#n` the n-th of them.</summary>
+    static IEnumerable<GameObject> Named(IEnumerable<GameObject> siblings, string part)
+    {
+        int hash = part.LastIndexOf('#');
+        if (hash < 0 || !int.TryParse(part.Substring(hash + 1), out int n)) return siblings.Where(o => o.name == part);
+        return siblings.Where(o => o.name == part.Substring(0, hash)).Skip(n - 1).Take(1);
     }
 
     static IEnumerable<T> Handlers<T>(GameObject go)
@@ -198,7 +211,8 @@ public static class Program
         Engine.Message(go, "OnMouseUp");
     }
 
-    /// <summary>The active tree under the object (or under every active root): names, texts, sprites, sliders.</summary>
+    /// <summary>The active tree under the object (or under every active root): names (`Name#1`, `Name#2` for
+    /// siblings that share one), texts, sprites and their alpha below 1, sliders, cameras.</summary>
     public static string Show(GameObject go)
     {
         var sb = new StringBuilder();
@@ -211,12 +225,21 @@ public static class Program
     static void ShowTree(GameObject go, int depth, StringBuilder sb)
     {
         if (!go.activeSelf) return;
-        sb.Append(' ', depth * 2).Append(go.name);
+        IEnumerable<GameObject> siblings = go.transform.parent == null ? Engine.Roots : Children(go.transform.parent.gameObject);
+        List<GameObject> same = siblings.Where(o => o.name == go.name).ToList();
+        sb.Append(' ', depth * 2).Append(go.name).Append(same.Count > 1 ? "#" + (same.IndexOf(go) + 1) : "");
         foreach (Component c in go.GetComponents<Component>())
         {
             if (c is Text t && !string.IsNullOrEmpty(t.text)) sb.Append(" \"").Append(t.text.Replace("\n", "\\n")).Append('"');
             else if (c is TextMesh m && !string.IsNullOrEmpty(m.text)) sb.Append(" \"").Append(m.text.Replace("\n", "\\n")).Append('"');
-            else if (c is Image i && i.sprite != null) sb.Append(" [").Append(i.sprite.name).Append(']');
+            else if (c is Image i)
+            {
+                if (i.sprite != null) sb.Append(" [").Append(i.sprite.name).Append(']');
+                if (i.color.a < 1) sb.Append(" alpha ").Append(i.color.a.ToString("0.##", Inv));
+            }
+            else if (c is Camera cam)
+                sb.Append(" (").Append(cam.transform.position.x.ToString("0.##", Inv)).Append(", ").Append(cam.transform.position.y.ToString("0.##", Inv))
+                  .Append(") size ").Append(cam.orthographicSize.ToString("0.##", Inv));
             else if (c is Slider s) sb.Append(' ').Append(s.value.ToString("0.##", Inv)).Append('/').Append(s.maxValue.ToString("0.##", Inv));
         }
         sb.Append('\n');

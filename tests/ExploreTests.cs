@@ -64,8 +64,11 @@ public class ExploreTests : GameTest
         Assert.Empty(Drops<DropItem>());
         Assert.DoesNotContain(Engine.Roots, r => r.name.StartsWith("Item")); // a find is not a scene root
         Game.dropItems.Add(new BattleDropItem(184)); // battle loot, spawned when the battle has ended
+        Game.dropItems.Add(new BattleDropItem(184));
         Game.stateData.isBattle = true;
-        Run("wait 0.1", "tap Item184", "wait 0.1");
+        Run("wait 0.1");
+        Assert.Contains("Item184#2", Program.Show(Find("DropLayer")));
+        Run("tap Item184#2", "wait 0.1", "tap Item184", "wait 0.1");
         Assert.Contains("ad: interstitial", Printed());
         Assert.Empty(Drops<DropItem>());
         Assert.Equal(0, Bag.GetItemCount(184));

@@ -212,7 +212,7 @@ public class MenuAndSaveTests : GameTest
     {
         NewGame();
         Game.playData.life = 77;
-        Engine.Message(Find("Systems"), "OnApplicationPause", true);
+        Run("pause");
         Assert.Equal(77, Saved().playData.life);
         Assert.True(Saved().isSaveData);
         Game.playData.life = 66;
