@@ -124,11 +124,12 @@ public class FileManager : MonoBehaviour
     /// </summary>
     public void DeleteSaveFile()
     {
-        // Only clears the flag in memory and in newSaveData. No file is deleted here; the cleared
-        // flag persists at the next SaveNewFile.
+        // Clears the flag and writes it to newsave.json; no file is deleted, and the options and
+        // gold stay.
         if (GlobalData.isSaveData)
         {
             newSaveData.isSaveData = GlobalData.isSaveData = false;
+            SaveNewFile();
         }
     }
 

@@ -52,6 +52,8 @@ public class PlayDieAlertController : MonoBehaviour
     public void GotoMainMenu()
     {
         // The save file is deleted before leaving, so this run cannot be continued from the menu.
+        // Play ends first, as at the exit alert, so the save cannot mark the game resumable again.
+        GlobalData.isPlayGame = false;
         fileManager.DeleteSaveFile();
         SceneManager.LoadScene("MenuScene");
     }

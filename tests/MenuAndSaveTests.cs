@@ -185,10 +185,14 @@ public class MenuAndSaveTests : GameTest
         Assert.Equal(DETAILMAP.BASECAMP, Game.stateData.playerLocal);
         Assert.Equal((50, 50, 50), (Game.playData.hunger, Game.playData.stamina, Game.playData.life));
         Assert.Equal(0, Bag.GetItemCount(1));
+        Run("pause"); // a saved game
         Game.playData.life = 0;
         Run("wait 0.1", "click DieAlert GotoMainMenu", "wait 0.1");
         Assert.Equal("MenuScene", SceneManager.activeScene);
         Assert.True(Active("Title"));
+        Assert.False(Saved().isSaveData);
+        Run("press any", "wait 0.1");
+        Assert.False(Active("BtnContinue"));
     }
 
     [Fact] // J28
