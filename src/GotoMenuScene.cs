@@ -8,6 +8,7 @@ public class GotoMenuScene : StateMachineBehaviour {
     /// </summary>
     public override void OnStateExit(Animator animator, AnimatorStateInfo stateInfo, int layerIndex)
     {
+        GlobalData.isPlayGame = false;
         SceneManager.LoadScene("MenuScene");
     }
 }

@@ -209,6 +209,9 @@ public class MenuAndSaveTests : GameTest
         Assert.Equal(2, Saved().endingState);
         Assert.Contains("sound: ENDING", Printed());
         WaitFor("MenuScene");
+        Run("pause");
+        Assert.DoesNotContain("exception", Printed());
+        Assert.Equal(2, Saved().endingState);
     }
 
     [Fact] // J29
