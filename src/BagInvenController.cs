@@ -209,13 +209,13 @@ public class BagInvenController : MonoBehaviour
                         {
                             GameData.instance.logData.hobby2++;
                         }
+                        this.GetComponent<Inventory>().DelItemSlot(selectSlot.slotNumber, selectSlot.itemIndex, 1);
+                        if (this.GetComponent<Inventory>().GetItemCount(selectSlot.itemIndex) == 0)
+                        {
+                            ClearClickItem();
+                        }
+                        GlobalData.effectSound = EFFECTSOUND.USE;
                     }
-                    this.GetComponent<Inventory>().DelItemSlot(selectSlot.slotNumber, selectSlot.itemIndex, 1);
-                    if (this.GetComponent<Inventory>().GetItemCount(selectSlot.itemIndex) == 0)
-                    {
-                        ClearClickItem();
-                    }
-                    GlobalData.effectSound = EFFECTSOUND.USE;
                 }
             }
         }

@@ -14,6 +14,12 @@ public class DropItem : MonoBehaviour, IPointerClickHandler
 
     public void OnPointerClick(PointerEventData eventData)
     {
+        // Once collected (state 1 and on) the drop is only flying to the bag or fading out.
+        if(aniState != 0)
+        {
+            return;
+        }
+
         if(isFixed == true)
         {
             // This index shows an interstitial instead of collecting.

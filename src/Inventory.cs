@@ -237,19 +237,26 @@ public class Inventory : MonoBehaviour {
 				else
 				{
 					slotScripts[i].itemCount -= _itemCount;
+					// What this stack could not cover is taken from the next matching stack.
+					_itemCount = -slotScripts[i].itemCount;
 
 					// A stack at or below zero is removed and later slots move up one place, so
-					// slot indices held elsewhere may then point to a different item.
+					// slot indices held elsewhere may then point to a different item, and the next
+					// stack is looked at in this same slot.
 					if(slotScripts[i].itemCount <= 0)
 					{
 						SortItem(i);
+						i--;
 					}
 					else
 					{
 						ItemImageChange(slotScripts[i]);
 					}
 				}
-				break;
+				if(invenName == InventoryName.GEAR || _itemCount <= 0)
+				{
+					break;
+				}
 			}
 		}	
 	}
@@ -297,8 +304,7 @@ public class Inventory : MonoBehaviour {
 	{
 		for(int i=0; i<slotScripts.Count; i++)
 		{
-			// The test is > 0, so a slot holding item index 0 is left as it is.
-			if(slotScripts[i].itemIndex > 0)
+			if(slotScripts[i].itemIndex >= 0)
 			{
 				slotScripts[i].itemIndex = -1;
 				slotScripts[i].itemCount = 0;

@@ -68,6 +68,7 @@ public class MakeItemController : MonoBehaviour
 
         selectButton = -1;
         makeItemNum = -1;
+        isMakeItem = false;
         GlobalData.effectSound = EFFECTSOUND.POPUP;
     }
 
@@ -119,6 +120,7 @@ public class MakeItemController : MonoBehaviour
 
         selectButton = -1;
         makeItemNum = -1;
+        isMakeItem = false;
         MakeItemButton();
 
         transform.GetChild(7).GetChild(0).GetComponent<Text>().text = string.Empty;

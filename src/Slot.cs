@@ -104,7 +104,8 @@ public class Slot : MonoBehaviour, IPointerClickHandler, IDragHandler, IPointerE
 			//캐릭터 스텟 부분. 이동 불가
 			if(inventory == null)
 			{
-				if(InvenController.instance.enteredSlot.inventory.invenName == InventoryName.BAG)
+				if(InvenController.instance.enteredSlot.inventory != null
+					&& InvenController.instance.enteredSlot.inventory.invenName == InventoryName.BAG)
 				{
 					BackInstallItem();
 				}

@@ -323,18 +323,18 @@ public class TopLeftUiManager : MonoBehaviour
         int tempMaxStamina = 100;
         GameData.instance.playData.stamina += num;
 
-        // This clamp checks BUFFINSTINCT first, unlike the displayed cap, which checks FRESH last.
-        if (GameData.instance.CheckBuff(ABILITY.BUFFINSTINCT))
-        {
-            tempMaxStamina = 150;
-        }
-        else if (GameData.instance.CheckBuff(ABILITY.DEBUFFAPRAXIC))
+        // Same cap order as SetStamina shows: APRAXIC, then WEAK, then FRESH.
+        if (GameData.instance.CheckBuff(ABILITY.DEBUFFAPRAXIC))
         {
             tempMaxStamina = 50;
         }
         else if (GameData.instance.CheckBuff(ABILITY.DEBUFFWEAK))
         {
             tempMaxStamina = 80;
+        }
+        else if (GameData.instance.CheckBuff(ABILITY.BUFFFRESH))
+        {
+            tempMaxStamina = 150;
         }
 
         if (GameData.instance.playData.stamina > tempMaxStamina)

@@ -124,7 +124,7 @@ public class XmlManager : MonoBehaviour
                     ABILITY = ABILITY.DEBUFFFOODPOISONING;
                     break;
                 case "DEBUFFPOISONING":
-                    ABILITY = ABILITY.DEBUFFBLEEDING;
+                    ABILITY = ABILITY.DEBUFFPOISONING;
                     break;
                 case "OFFBUFFBLEEDING":
                     ABILITY = ABILITY.OFFBUFFBLEEDING;

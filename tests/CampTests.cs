@@ -78,7 +78,10 @@ public class CampTests : GameTest
         Game.campData.ovenLevel = 1;
         Bag.AddItem(26, 1);
         Bag.AddItem(1, 3);
-        Run("open Oven", "tap Oven/List/Recipes/Slot0");
+        Run("open Oven", "tap Oven/List/Recipes/Slot0", "close Oven", "open Oven", "click Oven ClickMakeButton");
+        Assert.DoesNotContain("exception", Printed()); // closing the popup dropped the choice
+        Assert.Equal(0, Bag.GetItemCount(30));
+        Run("tap Oven/List/Recipes/Slot0");
         Assert.StartsWith("<color=#ff0000>Grilled Meat</color>", TextOf("Oven/Info/Child0"));
         Assert.Equal("1/1", TextOf("Oven/Materials/Slot0/Child0"));
         Assert.True(Shown("Oven/MakeOn"));

@@ -58,7 +58,7 @@ public class ExploreTests : GameTest
         Assert.True(Find("OkAlert").activeSelf);
         Run("close OkAlert");
         Bag.DeleteAllItem();
-        Run("tap Item1", "wait 1");
+        Run("tap Item1", "tap Item1", "wait 1"); // the second tap meets it on its way to the bag
         Assert.Equal(1, Bag.GetItemCount(item));
         Assert.Contains("sound: ITEMGET", Printed());
         Assert.Empty(Drops<DropItem>());

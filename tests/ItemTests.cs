@@ -23,6 +23,10 @@ public class ItemTests : GameTest
         Assert.False(Game.CheckBuff(ABILITY.DEBUFFCHILL));
         Assert.Equal(2, At(Bag, 0).itemCount);
         Assert.Contains("sound: USE", Printed());
+        Game.playData.hunger = 100; // a full stomach eats nothing
+        Run("click Inven/Bag ClickUse");
+        Assert.Equal(2, At(Bag, 0).itemCount);
+        Assert.DoesNotContain("sound: USE", Printed());
 
         Run("tap Bag/Slot1.2", "click Inven/Bag ClickExplan");
         Assert.False(Find("Inven/Bag/UseOn").activeSelf);
@@ -139,6 +143,10 @@ public class ItemTests : GameTest
         Bag.DelItemSlot(0, 1, 10);
         Assert.Equal(2, At(Bag, 0).itemIndex);
         Assert.Equal(-1, At(Bag, 1).itemIndex);
+        Bag.AddItem(1, 99);
+        Bag.AddItem(1, 5);
+        Bag.DelItem(1, 100); // more than the first stack: the rest comes off the next
+        Assert.Equal(4, Bag.GetItemCount(1));
     }
 
     [Fact]
@@ -176,6 +184,9 @@ public class ItemTests : GameTest
         Run("drag Bag/Slot1.1 InstallL", "drag Bag/Slot1.1 InstallL");
         Assert.Equal((1, 1), (install.itemIndex, install.itemCount));
         Assert.Equal(2, Bag.GetItemCount(1));
+        Run("drag InstallL InstallL");
+        Assert.DoesNotContain("exception", Printed());
+        Assert.Equal(1, install.itemIndex);
         Run("drag InstallL Gear/Slot2");
         Assert.Equal(1, install.itemIndex);
         Run("drag InstallL Bag/Slot3.1");
@@ -204,5 +215,7 @@ public class ItemTests : GameTest
         Get<BagInvenController>("Inven/Bag").ClickUse();
         Assert.True(Game.CheckBuff(ABILITY.BUFFFRESH));
         Assert.Equal(0, Bag.GetItemCount(29));
+        Get<GameUiManager>("GameUI").AddStamina(40); // fresh raises the cap to 150
+        Assert.Equal("140/150", TextOf("TopLeft/Stamina/Child2"));
     }
 }
