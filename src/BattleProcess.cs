@@ -293,10 +293,9 @@ public class BattleProcess : MonoBehaviour
         for(int i=0; i< Database.instance.monsters[monsterNum].dropTable.Count; i++)
         {
             Monster.DropTable dropTable = Database.instance.monsters[monsterNum].dropTable[i];
-            // Range 0..99 with "<=" means a 0% entry still drops on a roll of 0, and 99 or more
-            // always drops.
+            // Range 0..99 with "<": a 0% entry never drops, and 100 always does.
             int result = Random.Range(0, 100);
-            if(result <= dropTable.dropPercent)
+            if(result < dropTable.dropPercent)
             {          
                 GameData.instance.dropItems.Add(new BattleDropItem(dropTable.itemNum));
             }

@@ -131,8 +131,9 @@ public class HungerPopupController : MonoBehaviour
                 _icon++;
             }
         }
-        // Rebuilding the icons also hides the description marker. clickBuffNum is not reset here.
+        // Rebuilding the icons also hides the description marker and clears the selection.
         transform.GetChild(10).gameObject.SetActive(false);
+        clickBuffNum = -1;
         transform.GetChild(11).GetComponent<Text>().text = "";        
     }
 
@@ -145,9 +146,8 @@ public class HungerPopupController : MonoBehaviour
         {
             if(buffState[_buffNum] == ABILITY.DEBUFFFOODPOISONING)
             {
-                // Exactly 60 shows as "0s" because the hour part needs more than 60. 125 shows as
-                // "2h 5s".
-                if(buffTimer[_buffNum] > 60)
+                // Exactly 60 shows as "1h 0s"; 125 shows as "2h 5s".
+                if(buffTimer[_buffNum] >= 60)
                 {
                     buffTime +=(buffTimer[_buffNum]/60)+"h ";
                 }

@@ -30,14 +30,12 @@ public class LifePopupController : MonoBehaviour
         this.transform.GetChild(3).GetComponent<Text>().text = XmlManager.instance.GetLocalizingText(1, 6);       //생명력
         this.transform.GetChild(4).GetChild(0).GetChild(0).GetComponent<Text>().text = "<size=36><color='#FF0000'> " + GameData.instance.playData.life + "/100</color></size>\n" + XmlManager.instance.GetLocalizingText(1, 7);    //Life값
 
-        // Runs before buffPage is reset below, so this first fill uses whatever page value the
-        // component last held.
+        buffPage = 0;
         SetBuffLife();      //버프창 버프세팅
 
         //버프 토글표시 클릭 닫기 리셋
         GlobalData.effectSound = EFFECTSOUND.POPUP;
         clickBuffNum = -1;
-        buffPage = 0;
         deltaTimer = 0;
     }
 
@@ -191,13 +189,14 @@ public class LifePopupController : MonoBehaviour
         // Child 10 is the selection marker. It is hidden and child 13's text cleared because the
         // slot under the old selection may now hold something else.
         this.transform.GetChild(10).gameObject.SetActive(false);
+        clickBuffNum = -1;
         this.transform.GetChild(13).GetComponent<Text>().text = string.Empty;
     }
 
     //버프 걸린 시간 갱신
     private void SetBuffTimer(int _buffNum)
     {
-        // Starts empty because the hour part is only prepended for values over 60.
+        // Starts empty because the hour part is only prepended for values of 60 or more.
         buffTime = string.Empty;
 
         //있는 버프칸
@@ -212,7 +211,7 @@ public class LifePopupController : MonoBehaviour
                 buffState[_buffNum] == ABILITY.DEBUFFEXPLORATION)
             {
                 // Splits the stored count by 60: a value of 125 shows "2h 5s".
-                if (buffTimer[_buffNum] > 60)       //1시간
+                if (buffTimer[_buffNum] >= 60)       //1시간
                 {
                     buffTime = (buffTimer[_buffNum] / 60) + "h ";
                 }

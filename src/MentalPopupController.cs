@@ -140,6 +140,7 @@ public class MentalPopupController : MonoBehaviour
         }
 
         this.transform.GetChild(10).gameObject.SetActive(false);
+        clickBuffNum = -1;
         // In this layout the cleared text is child 11. The life and stamina popups use 13 because
         // 11 and 12 are their arrows there.
         this.transform.GetChild(11).GetComponent<Text>().text = string.Empty;
@@ -158,8 +159,8 @@ public class MentalPopupController : MonoBehaviour
                 buffState[_buffNum] == ABILITY.DEBUFFINSOMNIA ||
                 buffState[_buffNum] == ABILITY.BUFFFRESH)
             {
-                // 125 shows "2h 5s"; values of 60 or less show only the remainder.
-                if (buffTimer[_buffNum] > 60)       //1시간
+                // 125 shows "2h 5s"; values under 60 show only the remainder.
+                if (buffTimer[_buffNum] >= 60)       //1시간
                 {
                     buffTime = (buffTimer[_buffNum] / 60) + "h ";
                 }

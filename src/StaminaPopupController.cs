@@ -42,14 +42,12 @@ public class StaminaPopupController : MonoBehaviour
         this.transform.GetChild(4).GetChild(0).GetChild(0).GetComponent<Text>().text = "<size=36><color='#FF0000'> "
             + GameData.instance.playData.stamina + "/" + tempMaxStamina + "</color></size>\n"
             + XmlManager.instance.GetLocalizingText(1, 5);    //체력
-        // Runs before buffPage is reset below, so this fill uses the page value the component last
-        // held.
+        buffPage = 0;
         SetBuffStamina();       //버프창 버프세팅
 
         //버프 토글표시 클릭 닫기 리셋
         GlobalData.effectSound = EFFECTSOUND.POPUP;
         deltaTimer = 0;
-        buffPage = 0;
         clickBuffNum = -1;
     }
 
@@ -205,6 +203,7 @@ public class StaminaPopupController : MonoBehaviour
 
         // The marker is hidden because slot contents may have shifted under it.
         this.transform.GetChild(10).gameObject.SetActive(false);
+        clickBuffNum = -1;
         this.transform.GetChild(13).GetComponent<Text>().text = string.Empty;
     }
     
@@ -223,7 +222,7 @@ public class StaminaPopupController : MonoBehaviour
                     buffState[_buffNum] == ABILITY.BUFFSOCOOL)
             {
                 // 125 shows "2h 5s".
-                if (buffTimer[_buffNum] > 60)       //1시간
+                if (buffTimer[_buffNum] >= 60)       //1시간
                 {
                     buffTime = (buffTimer[_buffNum] / 60) + "h ";
                 }

@@ -112,7 +112,7 @@ public class BattleTests : GameTest
         Meadow();
         Game.tutorial[11] = true;
         Game.playData.attack = 100;
-        Database.instance.monsters[2].dropTable = new List<Monster.DropTable> { new Monster.DropTable(6, 99), new Monster.DropTable(7, -1) };
+        Database.instance.monsters[2].dropTable = new List<Monster.DropTable> { new Monster.DropTable(6, 100), new Monster.DropTable(7, 0) };
         Meet(2);
         Run("click Battle ClickAttack");
         FightUntil(() => Game.dropItems.Count > 0);
