@@ -100,10 +100,10 @@ public class AlertManager : MonoBehaviour
 
     }
 
-    public void ShowTrapMessageAlert(int _state, ABILITY _deguff)
+    public void ShowTrapMessageAlert(int _state, ABILITY _debuff)
     {
         transform.GetChild(11).gameObject.SetActive(true);
-        transform.GetChild(11).GetComponent<TrapMessageAlertController>().SetTrapMessageAlert(_state, _deguff);
+        transform.GetChild(11).GetComponent<TrapMessageAlertController>().SetTrapMessageAlert(_state, _debuff);
     }
 
     public void ShowBuyItem(int _state)

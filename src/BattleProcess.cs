@@ -249,15 +249,15 @@ public class BattleProcess : MonoBehaviour
         // Random.Range on ints excludes maxAttack. Damage after defence never drops below
         // minAttack, e.g. roll 7, defence 5, min 3 gives 3.
         int monsterAtk = Random.Range(Database.instance.monsters[monsterNum].minAttack, Database.instance.monsters[monsterNum].maxAttack);
-        int mostersAtk = Database.instance.monsters[monsterNum].minAttack;
-        if (monsterAtk - GameData.instance.playData.defence > mostersAtk)
-             mostersAtk = monsterAtk - GameData.instance.playData.defence;
+        int monsterDamage = Database.instance.monsters[monsterNum].minAttack;
+        if (monsterAtk - GameData.instance.playData.defence > monsterDamage)
+             monsterDamage = monsterAtk - GameData.instance.playData.defence;
 
-        gameUiManager.MinusStamina(mostersAtk);
+        gameUiManager.MinusStamina(monsterDamage);
 
         battleAnimator.Play("monset_motion_02");
         transform.GetChild(2).GetChild(2).gameObject.SetActive(true);
-        transform.GetChild(2).GetChild(2).GetComponent<Text>().text = "-" + mostersAtk;
+        transform.GetChild(2).GetChild(2).GetComponent<Text>().text = "-" + monsterDamage;
         monState = MONSTERSTATE.MONSTER_ATTACK;
         aniTime = 0;
         // Attack sounds cycle through 19 values starting at 19, so monster 20 reuses monster 1's

@@ -122,7 +122,7 @@ public class DetailPopupController : MonoBehaviour
     }
 
 
-    public void SetMonstarTable(DETAILMAP _map, List<SearchProcess.MonsterTable> _monsterTable)
+    public void SetMonsterTable(DETAILMAP _map, List<SearchProcess.MonsterTable> _monsterTable)
     {
         foreach (Transform _child in transform)
         {

@@ -6,7 +6,7 @@ public class DropItem : MonoBehaviour, IPointerClickHandler
     public int dropItemIndex;
     public bool isFixed;
     private int aniState;
-    private float alpaColor;
+    private float alphaColor;
     private Vector3 firstPos;
     private Vector3 movePos;
 
@@ -38,7 +38,7 @@ public class DropItem : MonoBehaviour, IPointerClickHandler
                     transform.GetChild(0).gameObject.SetActive(false);
                     transform.GetChild(2).gameObject.SetActive(false);
                     // Only x and y are copied into the target; z is left unchanged.
-                    Vector3 pos = transform.parent.GetComponent<DropItemController>().GetBagIconPosion();
+                    Vector3 pos = transform.parent.GetComponent<DropItemController>().GetBagIconPosition();
                     movePos.x = pos.x;
                     movePos.y = pos.y;
                     aniState = 1;
@@ -98,7 +98,7 @@ public class DropItem : MonoBehaviour, IPointerClickHandler
             if (Vector3.Distance(transform.position, movePos) < 1)
             {
                 
-                alpaColor = 1f;
+                alphaColor = 1f;
                 transform.parent.GetComponent<DropItemController>().ShowBagAnimaion();
                 aniState = 2;
             }
@@ -114,8 +114,8 @@ public class DropItem : MonoBehaviour, IPointerClickHandler
         {
             // Alpha drops 10 per second, so the fade from 1 to below 0 takes about 0.1 s, roughly
             // 6 frames at 60 fps.
-            alpaColor = alpaColor - (10 * Time.deltaTime);
-            if(alpaColor < 0)
+            alphaColor = alphaColor - (10 * Time.deltaTime);
+            if(alphaColor < 0)
             {
                 Destroy(gameObject);
                 // State 3 matches no branch, so nothing runs until the deferred Destroy completes.
@@ -124,7 +124,7 @@ public class DropItem : MonoBehaviour, IPointerClickHandler
             else
             {
                 Color color = transform.GetChild(1).GetComponent<UnityEngine.UI.Image>().color;
-                color.a = alpaColor;
+                color.a = alphaColor;
                 transform.GetChild(1).GetComponent<UnityEngine.UI.Image>().color = color;
             }
         }

@@ -97,8 +97,8 @@ public class DropItemController : MonoBehaviour
         admobManager.ShowInterstitial();
     }
 
-    public Vector3 GetBagIconPosion()
+    public Vector3 GetBagIconPosition()
     {
-        return gameUiManager.GetBagIconPosion();
+        return gameUiManager.GetBagIconPosition();
     }
 }

@@ -110,7 +110,7 @@ public class FileManager : MonoBehaviour
         if (!GlobalData.isGooglePlay)
         {
             // local 파일로 저장
-            WirteJsonToExternalResource("save.json", jsonString);
+            WriteJsonToExternalResource("save.json", jsonString);
         }
         else
         {
@@ -206,7 +206,7 @@ public class FileManager : MonoBehaviour
         }
 
         // 외부 폴더에서 읽어옴
-        return LoadJsonAsExternaResource(path);
+        return LoadJsonAsExternalResource(path);
     }
 
     /// <summary>
@@ -227,7 +227,7 @@ public class FileManager : MonoBehaviour
     /// </summary>
     /// <param name="path"></param>
     /// <returns></returns>
-    public static string LoadJsonAsExternaResource(string path)
+    public static string LoadJsonAsExternalResource(string path)
     {
         // Returns null for a missing file, and callers treat null as "no save".
         path = Application.persistentDataPath + "/" + path;
@@ -252,7 +252,7 @@ public class FileManager : MonoBehaviour
     /// </summary>
     /// <param name="path"></param>
     /// <param name="content"></param>
-    public static void WirteJsonToExternalResource(string path, string content)
+    public static void WriteJsonToExternalResource(string path, string content)
     {
         path = Application.persistentDataPath + "/" + path;
         // File.Create truncates any existing file, so a failed write can leave a partial file.
@@ -369,7 +369,7 @@ public class FileManager : MonoBehaviour
         string jsonString = JsonUtility.ToJson(newSaveData);
 
         // local 파일로 저장
-        WirteJsonToExternalResource("newsave.json", jsonString);
+        WriteJsonToExternalResource("newsave.json", jsonString);
 
         Debug.Log("jsonString : " + jsonString);
     }

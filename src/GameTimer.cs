@@ -24,7 +24,7 @@ public class GameTimer : MonoBehaviour {
     public int playMinute;
 
     private long searchStart;   // 발견 아이템 타이머용
-    private int serarchInterval;  // 아이템 발견 주기(초)
+    private int searchInterval;  // 아이템 발견 주기(초)
 
     private long monsterStart;   // 몬스터 조우 타이머용
     private int monsterInterval;  // 몬스터 조우 주기(초)
@@ -49,7 +49,7 @@ public class GameTimer : MonoBehaviour {
     private int insomniaTime; // 불면증 시간
     private int musclepainTime; // 근육통 시간
     private int fractureTime; // 골절 시간
-    private int posioningTime; // 중독 시간
+    private int poisoningTime; // 중독 시간
 
 	private double badValue;	// 침낭 퀄리티 증가 퀄리티
     void Awake() {
@@ -135,7 +135,7 @@ public class GameTimer : MonoBehaviour {
 
         SetTime();
 
-		BuffTimeer (num);
+		BuffTimer (num);
 
         // Sleeping during the day, hours 7 to 19, for more than 360 minutes adds a 4320 minute
         // insomnia debuff. Any night sleep resets the count.
@@ -466,7 +466,7 @@ public class GameTimer : MonoBehaviour {
         monsterStart = playTime;
         trapStart = playTime;
 
-        serarchInterval = _searchInterval;
+        searchInterval = _searchInterval;
         monsterInterval = _monsterInterval;
         trapInterval = _trapInterval;
     }
@@ -476,7 +476,7 @@ public class GameTimer : MonoBehaviour {
     /// </summary>
     /// <returns></returns>
     public bool GetSearchItem() {
-        float _searchInterval = serarchInterval;
+        float _searchInterval = searchInterval;
         // The search stat shortens the interval. The exploration debuff then doubles it, and storm
         // or wind adds 5. For example, 30 with search 5 and the debuff gives 50.
         _searchInterval -= GameData.instance.playData.search;
@@ -569,7 +569,7 @@ public class GameTimer : MonoBehaviour {
         }
     }
 
-    private void BuffTimeer(int num)
+    private void BuffTimer(int num)
     {
         // Iterates from the end so RemoveAt does not skip the next entry.
         for (int i = GameData.instance.gameBuff.Count; i > 0; i--)
@@ -607,17 +607,17 @@ public class GameTimer : MonoBehaviour {
         // 중독 상태
         if (GameData.instance.CheckBuff(ABILITY.DEBUFFPOISONING))
         {
-            posioningTime += num;
+            poisoningTime += num;
             // Poisoning costs 1 life per 90 minutes and keeps any excess.
-            if (posioningTime > 90)
+            if (poisoningTime > 90)
             {
                 gameUiManager.MinusLife(1);
-                posioningTime -= 90;
+                poisoningTime -= 90;
             }
         }
         else
         {
-            posioningTime = 0;
+            poisoningTime = 0;
         }
     }
 }

@@ -175,7 +175,7 @@ public class GameUiManager : MonoBehaviour
         transform.GetChild(1).GetComponent<TopLeftUiManager>().SetMaxStamina(_maxStamina);
     }
 
-    public Vector3 GetBagIconPosion()
+    public Vector3 GetBagIconPosition()
     {
         // This returns the world position of the bag icon, child 2 of the top-right panel.
         Vector3 _tempPosition = transform.GetChild(2).GetChild(2).transform.position;

@@ -191,7 +191,7 @@ public class MoveMapCtr : MonoBehaviour {
         CameraLimit();
     }
 
-    public void SetMovePositon(Vector3 _pos)
+    public void SetMovePosition(Vector3 _pos)
     {
         mainCamera.position = _pos;
 

@@ -175,7 +175,7 @@ public class MoveProcess : MonoBehaviour {
                 float tempSpeed = speed * Time.deltaTime;
                 transform.GetChild(aniIndex).localPosition = Vector3.MoveTowards(currPosition, waypoints[waypointIndex], tempSpeed);
                 // The camera follows the walker every frame and is clamped to the map.
-                transform.GetChild(0).GetComponent<MoveMapCtr>().SetMovePositon(currPosition);
+                transform.GetChild(0).GetComponent<MoveMapCtr>().SetMovePosition(currPosition);
                 // The waypoint counts as reached within 0.01, so float error cannot stall the
                 // walk.
                 if (Vector3.Distance(waypoints[waypointIndex], currPosition) < 0.01f)
@@ -349,6 +349,6 @@ public class MoveProcess : MonoBehaviour {
 
         ShowMapView();
 
-        transform.GetChild(0).GetComponent<MoveMapCtr>().SetMovePositon(mapPos);
+        transform.GetChild(0).GetComponent<MoveMapCtr>().SetMovePosition(mapPos);
     }
 }

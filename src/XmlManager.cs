@@ -35,14 +35,14 @@ public class XmlManager : MonoBehaviour
         // and monsters by position, so item and monster data must load before it.
         // Database.instance, GameData.instance, detailPopupController and moveProcess must already
         // be set when this runs.
-        LodingMapData();
+        LoadingMapData();
         LoadingItemData();
         LoadingMonster();
         LoadingDropTable();
         LoadingUpgrade();
         LoadingMakeItem();
-        LodingMapDropItem();
-        LodingMapMonster();
+        LoadingMapDropItem();
+        LoadingMapMonster();
         LodingLanguage();
     }
 
@@ -572,7 +572,7 @@ public class XmlManager : MonoBehaviour
     /// Rows must be grouped by map name, because each contiguous run becomes one drop table for
     /// detailPopupController.
     /// </summary>
-    void LodingMapDropItem()
+    void LoadingMapDropItem()
     {
         //load xml
         TextAsset textAsset = (TextAsset)Resources.Load("xmlData/MapDropItem");
@@ -593,7 +593,7 @@ public class XmlManager : MonoBehaviour
         DETAILMAP detailMap = DETAILMAP.NONE;
 
         List<SearchProcess.DropTable> lDropTable = new List<SearchProcess.DropTable>();
-        DETAILMAP compareDeatailMap = DETAILMAP.NONE;
+        DETAILMAP compareDetailMap = DETAILMAP.NONE;
 
         //Excute Data Parse
         for (int i = 0; i < xmlIndex.Count; i++)
@@ -619,30 +619,30 @@ public class XmlManager : MonoBehaviour
             // the final call still sends NONE an empty list.
             if(i == 0)
             {
-                compareDeatailMap = detailMap;
+                compareDetailMap = detailMap;
             }
 
-            if(compareDeatailMap == detailMap)
+            if(compareDetailMap == detailMap)
             {
                 lDropTable.Add(new SearchProcess.DropTable(dropIndex, dropValue, fixIndex));
             }
             else
             {
                 // After this hand-off, the same list is cleared and reused for the next map.
-                detailPopupController.SetDropTable(compareDeatailMap, lDropTable);
-                compareDeatailMap = detailMap;
+                detailPopupController.SetDropTable(compareDetailMap, lDropTable);
+                compareDetailMap = detailMap;
                 lDropTable.Clear();
                 lDropTable.Add(new SearchProcess.DropTable(dropIndex, dropValue, fixIndex));
             }
         }
 
-        detailPopupController.SetDropTable(compareDeatailMap, lDropTable);
+        detailPopupController.SetDropTable(compareDetailMap, lDropTable);
     }
 
     /// <summary>
-    /// Same grouping as LodingMapDropItem, with monster rows instead of drops.
+    /// Same grouping as LoadingMapDropItem, with monster rows instead of drops.
     /// </summary>
-    void LodingMapMonster()
+    void LoadingMapMonster()
     {
         //load xml
         TextAsset textAsset = (TextAsset)Resources.Load("xmlData/MapMonster");
@@ -660,7 +660,7 @@ public class XmlManager : MonoBehaviour
         DETAILMAP detailMap = DETAILMAP.NONE;
 
         List<SearchProcess.MonsterTable> lMonster = new List<SearchProcess.MonsterTable>();
-        DETAILMAP compareDeatailMap = DETAILMAP.NONE;
+        DETAILMAP compareDetailMap = DETAILMAP.NONE;
 
         //Excute Data Parse
         for (int i = 0; i < xmlIndex.Count; i++)
@@ -672,30 +672,30 @@ public class XmlManager : MonoBehaviour
 
             if (i == 0)
             {
-                compareDeatailMap = detailMap;
+                compareDetailMap = detailMap;
             }
 
-            if (compareDeatailMap == detailMap)
+            if (compareDetailMap == detailMap)
             {
                 lMonster.Add(new SearchProcess.MonsterTable(monster, percent));
             }
             else
             {
-                detailPopupController.SetMonstarTable(compareDeatailMap, lMonster);
-                compareDeatailMap = detailMap;
+                detailPopupController.SetMonsterTable(compareDetailMap, lMonster);
+                compareDetailMap = detailMap;
                 lMonster.Clear();
                 lMonster.Add(new SearchProcess.MonsterTable(monster, percent));
             }
         }
 
-        detailPopupController.SetMonstarTable(compareDeatailMap, lMonster);
+        detailPopupController.SetMonsterTable(compareDetailMap, lMonster);
     }
 
     /// <summary>
     /// Calls SetMapData once per row. Rows need no particular order, and a repeated map triggers
     /// another call.
     /// </summary>
-    void LodingMapData()
+    void LoadingMapData()
     {
         TextAsset textAsset = (TextAsset)Resources.Load("xmlData/MapData");
         XmlDocument xmlDoc = new XmlDocument();
