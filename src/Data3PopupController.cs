@@ -10,12 +10,12 @@ public class Data3PopupController : MonoBehaviour
 
         // Maps the play day onto twelve buckets of 15 days, offset by 45 days, so day 0 falls in
         // bucket 3. Day 135 gives 180/15=12, 12%12=0, which is bucket 0.
-        int _temperature = (GameTimer.instance.playDay + 45)/15%12;
+        int _month = (GameTimer.instance.playDay + 45)/15%12;
 
         // Every value that %12 can give on a non-negative day has a case, in runs of three
         // buckets. A negative play day would give a negative bucket, and then the text is left
         // unchanged.
-        switch(_temperature)
+        switch(_month)
         {
             case 2:
             case 3:

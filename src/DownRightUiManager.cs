@@ -38,13 +38,13 @@ public class DownRightUiManager : MonoBehaviour
                 if(trapCount == trapMaxCount)
                 {
                     isBuff = false;
-                    int _isTrap = Random.Range(0,100);
+                    int _trapRoll = Random.Range(0,100);
                     int _trapIndex = 0;
-                    ABILITY _trapName = ABILITY.NONE;
+                    ABILITY _trapDebuff = ABILITY.NONE;
                     int _trapTime = 0;
 
 
-                    if(_isTrap < 70)
+                    if(_trapRoll < 70)
                     {
                         _trapIndex = trapState1;
                     }
@@ -59,31 +59,31 @@ public class DownRightUiManager : MonoBehaviour
                     switch(_trapIndex)
                     {
                         case 0: case 3: case 7: case 9: case 15:
-                            _trapName = ABILITY.DEBUFFEXPLORATION;
+                            _trapDebuff = ABILITY.DEBUFFEXPLORATION;
                             _trapTime = 1440;
                             break;
                         case 1: case 2: case 10: case 14:
-                            _trapName = ABILITY.DEBUFFLOSTDIRECTION;
+                            _trapDebuff = ABILITY.DEBUFFLOSTDIRECTION;
                             _trapTime = 240;
                             break;
                         case 5: case 8: case 13:
-                            _trapName = ABILITY.DEBUFFBLEEDING;
+                            _trapDebuff = ABILITY.DEBUFFBLEEDING;
                             _trapTime = 720;
                             break;
                         case 11:
-                            _trapName = ABILITY.DEBUFFPOISONING;
+                            _trapDebuff = ABILITY.DEBUFFPOISONING;
                             _trapTime = 1440;
                             break;
                         case 12:
-                            _trapName = ABILITY.DEBUFFFRACTURE;
+                            _trapDebuff = ABILITY.DEBUFFFRACTURE;
                             _trapTime = 2880;
                             break;
                         case 6:
-                            _trapName = ABILITY.DEBUFFHALLUCINOSIS;
+                            _trapDebuff = ABILITY.DEBUFFHALLUCINOSIS;
                             _trapTime = 720;
                             break;
                         case 4:
-                            _trapName = ABILITY.DEBUFFDISCHARGE;
+                            _trapDebuff = ABILITY.DEBUFFDISCHARGE;
                             _trapTime = 720;
                             break;
 
@@ -94,7 +94,7 @@ public class DownRightUiManager : MonoBehaviour
                     // a second entry. For example, 300 remaining plus 720 gives 1020.
                     for(int i=0; i<GameData.instance.gameBuff.Count; i++)
                     {
-                        if(GameData.instance.gameBuff[i].buff == _trapName)
+                        if(GameData.instance.gameBuff[i].buff == _trapDebuff)
                         {
                             GameData.instance.gameBuff[i].buffTime+=_trapTime;
                             isBuff = true;
@@ -103,10 +103,10 @@ public class DownRightUiManager : MonoBehaviour
                     }
                     if(isBuff == false)
                     {
-                        GameData.instance.gameBuff.Add(new GameBuff(_trapName,_trapTime));
+                        GameData.instance.gameBuff.Add(new GameBuff(_trapDebuff,_trapTime));
                     }
 
-                    alertManager.ShowTrapMessageAlert(_trapIndex, _trapName);
+                    alertManager.ShowTrapMessageAlert(_trapIndex, _trapDebuff);
 
                     // trapCount is reset before ClearTrap so that Update then watches child 0
                     // again.

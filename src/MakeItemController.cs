@@ -183,10 +183,10 @@ public class MakeItemController : MonoBehaviour
         isMakeItem = true;
 
         //재련 아이템 아이콘, 개수, 제작 아이템 설명
-        List<MaterialItem> itemIndex = GameData.instance.makeItem[makeItemNum].itemList;
+        List<MaterialItem> materialList = GameData.instance.makeItem[makeItemNum].itemList;
         // Any material short of its count marks the recipe as not craftable and shows its count in
         // red, e.g. "2/5".
-        for (int i = 0; i < itemIndex.Count; i++)
+        for (int i = 0; i < materialList.Count; i++)
         {
             Transform clone = Instantiate(itemImage);
             clone.name = "Slot" + i;
@@ -194,10 +194,10 @@ public class MakeItemController : MonoBehaviour
             RectTransform cloneRect = clone.GetComponent<RectTransform>();
             cloneRect.localScale = new Vector3(1, 1, 1);
 
-            clone.transform.GetComponent<Image>().sprite = Resources.Load<Sprite>("item/" + Database.instance.items[itemIndex[i].itemIndex].itemImage);
+            clone.transform.GetComponent<Image>().sprite = Resources.Load<Sprite>("item/" + Database.instance.items[materialList[i].itemIndex].itemImage);
 
-            int needItemCount = itemIndex[i].itemCount;
-            int haveItemCount = bag.GetItemCount(itemIndex[i].itemIndex);
+            int needItemCount = materialList[i].itemCount;
+            int haveItemCount = bag.GetItemCount(materialList[i].itemIndex);
 
             if (needItemCount > haveItemCount)
             {
@@ -258,10 +258,10 @@ public class MakeItemController : MonoBehaviour
         else
         {
             //재료 사용
-            List<MaterialItem> itemIndex = GameData.instance.makeItem[makeItemNum].itemList;
-            for (int i = 0; i < itemIndex.Count; i++)
+            List<MaterialItem> materialList = GameData.instance.makeItem[makeItemNum].itemList;
+            for (int i = 0; i < materialList.Count; i++)
             {
-                bag.DelItem(itemIndex[i].itemIndex, itemIndex[i].itemCount);
+                bag.DelItem(materialList[i].itemIndex, materialList[i].itemCount);
             }
 
             alertManager.ShowNomalOkAlert(2);

@@ -135,11 +135,11 @@ public class MoveMapCtr : MonoBehaviour {
     /// </summary>
     private void CameraLimit()
     {
-        Vector2 cameraSize;
-        cameraSize =  Camera.main.ViewportToWorldPoint(new Vector2(1, 1));
+        Vector2 viewTopRight;
+        viewTopRight =  Camera.main.ViewportToWorldPoint(new Vector2(1, 1));
 
-        Vector2 cameraSize2;
-        cameraSize2 = Camera.main.ViewportToWorldPoint(new Vector2(0, 0));
+        Vector2 viewBottomLeft;
+        viewBottomLeft = Camera.main.ViewportToWorldPoint(new Vector2(0, 0));
 
         float moveX;
         float moveY;
@@ -147,22 +147,22 @@ public class MoveMapCtr : MonoBehaviour {
         moveX = mainCamera.position.x;
         moveY = mainCamera.position.y;
 
-        if (cameraSize.x > 20.48f)
+        if (viewTopRight.x > 20.48f)
         {
-            moveX -= cameraSize.x - 20.48f;
+            moveX -= viewTopRight.x - 20.48f;
         }
-        else if (cameraSize2.x < -20.48f)
+        else if (viewBottomLeft.x < -20.48f)
         {
-            moveX -= cameraSize2.x - (-20.48f);
+            moveX -= viewBottomLeft.x - (-20.48f);
         }
 
-        if (cameraSize.y > 20.48f)
+        if (viewTopRight.y > 20.48f)
         {
-            moveY -= cameraSize.y - 20.48f;
+            moveY -= viewTopRight.y - 20.48f;
         }
-        else if (cameraSize2.y < -20.48f)
+        else if (viewBottomLeft.y < -20.48f)
         {
-            moveY -= cameraSize2.y - (-20.48f);
+            moveY -= viewBottomLeft.y - (-20.48f);
         }
 
         Vector3 newPos = new Vector3(moveX, moveY, -10);

@@ -115,10 +115,10 @@ public class MoveProcess : MonoBehaviour {
             aniIndex = 3;
         }
         int dis = distance[(int)GameData.instance.stateData.playerLocal - 1, pathList[0] - 1];
-        float tempSpeed = Vector3.Distance(transform.GetChild(2).localPosition, waypoints[0]);
+        float legLength = Vector3.Distance(transform.GetChild(2).localPosition, waypoints[0]);
         // Speed is set so each leg takes about dis/50 seconds whatever its on-screen length: a
         // 25-unit leg takes about 0.5 s, before modifiers.
-        speed = tempSpeed / dis * 50;
+        speed = legLength / dis * 50;
 
         // The move stat adds percent: move 20 gives 1.2 times the speed.
         speed = speed + speed * (float)GameData.instance.playData.move / 100;
@@ -199,8 +199,8 @@ public class MoveProcess : MonoBehaviour {
                         // Each leg's speed is worked out again from its own road length, with the
                         // same stat, night and weather changes.
                         int dis = distance[pathList[waypointIndex - 1] - 1, pathList[waypointIndex] - 1];
-                        float dia = Vector3.Distance(currPosition, waypoints[waypointIndex]);
-                        speed = dia / dis * 50;
+                        float legLength = Vector3.Distance(currPosition, waypoints[waypointIndex]);
+                        speed = legLength / dis * 50;
                         speed = speed + speed * (float)GameData.instance.playData.move / 100;
 
                         if (GameTimer.instance.playHour <= 6 || GameTimer.instance.playHour > 20)

@@ -268,9 +268,9 @@ public class SearchProcess : MonoBehaviour
         dropList = new List<DropTable>(_dropTable);
     }
 
-    public void SetMonsterTable(List<MonsterTable> _dropTable)
+    public void SetMonsterTable(List<MonsterTable> _monsterTable)
     {
-        monsterList = new List<MonsterTable>(_dropTable);
+        monsterList = new List<MonsterTable>(_monsterTable);
     }
 
     public void PlaySound()

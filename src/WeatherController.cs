@@ -163,10 +163,10 @@ public class WeatherController : MonoBehaviour
 
     public void SetTemperature()
     {
-        int day = 45;
+        int dayOffset = 45;
         // Same month formula as SetWeather, picking the monthly base temperature; e.g. day 30
         // gives index 5, 22.2.
-        float onDay = dayTemperature[(((int)GameTimer.instance.playDay + day) / 15) % 12];
+        float onDay = dayTemperature[(((int)GameTimer.instance.playDay + dayOffset) / 15) % 12];
         // playHour must be 0 to 23 to index the 24 hourly offsets.
         float onTime = timeTemperature[(int)GameTimer.instance.playHour];
 

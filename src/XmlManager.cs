@@ -69,10 +69,10 @@ public class XmlManager : MonoBehaviour
         string name = string.Empty;
         int value = 0;
         string ab = string.Empty;
-        ABILITY ABILITY = ABILITY.NONE;
+        ABILITY ability = ABILITY.NONE;
         int abValue = 0;
         string type = string.Empty;
-        ITEMTYPE ITEMTYPE = ITEMTYPE.NONE;
+        ITEMTYPE itemType = ITEMTYPE.NONE;
         string sprite = string.Empty;
 
         // The row count is the number of index tags. Having fewer of any other tag throws an index
@@ -94,46 +94,46 @@ public class XmlManager : MonoBehaviour
             switch (ab)
             {
                 case "NONE":
-                    ABILITY = ABILITY.NONE;
+                    ability = ABILITY.NONE;
                     break;
                 case "ATTACK":
-                    ABILITY = ABILITY.ATTACK;
+                    ability = ABILITY.ATTACK;
                     break;
                 case "DEFENSE":
-                    ABILITY = ABILITY.DEFENSE;
+                    ability = ABILITY.DEFENSE;
                     break;
                 case "MOVE":
-                    ABILITY = ABILITY.MOVE;
+                    ability = ABILITY.MOVE;
                     break;
                 case "ATTSPEED":
-                    ABILITY = ABILITY.ATTSPEED;
+                    ability = ABILITY.ATTSPEED;
                     break;
                 case "SEARCH":
-                    ABILITY = ABILITY.SEARCH;
+                    ability = ABILITY.SEARCH;
                     break;
                 case "BUFFFRESH":
-                    ABILITY = ABILITY.BUFFFRESH;
+                    ability = ABILITY.BUFFFRESH;
                     break;
                 case "BUFFHOT":
-                    ABILITY = ABILITY.BUFFSOHOT;
+                    ability = ABILITY.BUFFSOHOT;
                     break;
                 case "BUFFCOOL":
-                    ABILITY = ABILITY.BUFFSOCOOL;
+                    ability = ABILITY.BUFFSOCOOL;
                     break;
                 case "DEBUFFFOODPOISONING":
-                    ABILITY = ABILITY.DEBUFFFOODPOISONING;
+                    ability = ABILITY.DEBUFFFOODPOISONING;
                     break;
                 case "DEBUFFPOISONING":
-                    ABILITY = ABILITY.DEBUFFPOISONING;
+                    ability = ABILITY.DEBUFFPOISONING;
                     break;
                 case "OFFBUFFBLEEDING":
-                    ABILITY = ABILITY.OFFBUFFBLEEDING;
+                    ability = ABILITY.OFFBUFFBLEEDING;
                     break;
                 case "OFFBUFFPOSIONING":
-                    ABILITY = ABILITY.OFFBUFFPOSIONING;
+                    ability = ABILITY.OFFBUFFPOSIONING;
                     break;
                 case "OFFBUFFFRACTURE":
-                    ABILITY = ABILITY.OFFBUFFFRACTURE;
+                    ability = ABILITY.OFFBUFFFRACTURE;
                     break;
             }
 
@@ -141,34 +141,34 @@ public class XmlManager : MonoBehaviour
             switch (type)
             {
                 case "NONE":
-                    ITEMTYPE = ITEMTYPE.NONE;
+                    itemType = ITEMTYPE.NONE;
                     break;
                 case "FOOD":
-                    ITEMTYPE = ITEMTYPE.FOOD;
+                    itemType = ITEMTYPE.FOOD;
                     break;
                 case "ITEM":
-                    ITEMTYPE = ITEMTYPE.ITEM;
+                    itemType = ITEMTYPE.ITEM;
                     break;
                 case "WEAPON":
-                    ITEMTYPE = ITEMTYPE.WEAPON;
+                    itemType = ITEMTYPE.WEAPON;
                     break;
                 case "HEAD":
-                    ITEMTYPE = ITEMTYPE.HEAD;
+                    itemType = ITEMTYPE.HEAD;
                     break;
                 case "BODY":
-                    ITEMTYPE = ITEMTYPE.BODY;
+                    itemType = ITEMTYPE.BODY;
                     break;
                 case "PANTS":
-                    ITEMTYPE = ITEMTYPE.PANTS;
+                    itemType = ITEMTYPE.PANTS;
                     break;
                 case "HAND":
-                    ITEMTYPE = ITEMTYPE.HAND;
+                    itemType = ITEMTYPE.HAND;
                     break;
                 case "FOOT":
-                    ITEMTYPE = ITEMTYPE.FOOT;
+                    itemType = ITEMTYPE.FOOT;
                     break;
             }
-            Database.instance.AddItem(index, name, value, ABILITY, abValue, ITEMTYPE, sprite);
+            Database.instance.AddItem(index, name, value, ability, abValue, itemType, sprite);
         }
     }
 
@@ -583,7 +583,7 @@ public class XmlManager : MonoBehaviour
         XmlNodeList xmlMap = xmlDoc.GetElementsByTagName("mapname");
         XmlNodeList xmlItem = xmlDoc.GetElementsByTagName("item");
         // The drop value is read from the percent tag.
-        XmlNodeList xmlTime = xmlDoc.GetElementsByTagName("percent");
+        XmlNodeList xmlPercent = xmlDoc.GetElementsByTagName("percent");
         XmlNodeList xmlFixItem = xmlDoc.GetElementsByTagName("fixitem");
 
         string mapName = string.Empty;
@@ -600,7 +600,7 @@ public class XmlManager : MonoBehaviour
         {
             mapName = xmlMap[i].InnerText.Replace(" ", string.Empty);
             dropIndex = Convert.ToInt32(xmlItem[i].InnerText.Replace(" ", string.Empty));
-            dropValue = Convert.ToInt32(xmlTime[i].InnerText.Replace(" ", string.Empty));
+            dropValue = Convert.ToInt32(xmlPercent[i].InnerText.Replace(" ", string.Empty));
             // The literal NONE in fixitem means no fixed item and is stored as -1. Any other value
             // must be a number.
             if(!xmlFixItem[i].InnerText.Replace(" ", string.Empty).Equals("NONE"))
@@ -652,7 +652,7 @@ public class XmlManager : MonoBehaviour
         XmlNodeList xmlIndex = xmlDoc.GetElementsByTagName("index");
         XmlNodeList xmlMap = xmlDoc.GetElementsByTagName("mapname");
         XmlNodeList xmlMonster = xmlDoc.GetElementsByTagName("monster"); 
-        XmlNodeList xmlTime = xmlDoc.GetElementsByTagName("percent");
+        XmlNodeList xmlPercent = xmlDoc.GetElementsByTagName("percent");
 
         string mapName = string.Empty;
         int monster = 0;
@@ -667,7 +667,7 @@ public class XmlManager : MonoBehaviour
         {
             mapName = xmlMap[i].InnerText.Replace(" ", string.Empty);
             monster = Convert.ToInt32(xmlMonster[i].InnerText.Replace(" ", string.Empty));
-            percent = Convert.ToInt32(xmlTime[i].InnerText.Replace(" ", string.Empty));
+            percent = Convert.ToInt32(xmlPercent[i].InnerText.Replace(" ", string.Empty));
             detailMap = GetDetailMap(mapName);
 
             if (i == 0)
@@ -706,17 +706,17 @@ public class XmlManager : MonoBehaviour
         XmlNodeList xmlItem = xmlDoc.GetElementsByTagName("itemtime");
         XmlNodeList xmlMonster = xmlDoc.GetElementsByTagName("monstertime");
         XmlNodeList xmlTrap = xmlDoc.GetElementsByTagName("traptime");
-        XmlNodeList xmlTrap1Count = xmlDoc.GetElementsByTagName("trapcount");
-        XmlNodeList xmlTrap1Percent = xmlDoc.GetElementsByTagName("trapstate1");
-        XmlNodeList xmlTrap2Percent = xmlDoc.GetElementsByTagName("trapstate2");
+        XmlNodeList xmlTrapCount = xmlDoc.GetElementsByTagName("trapcount");
+        XmlNodeList xmlTrapState1 = xmlDoc.GetElementsByTagName("trapstate1");
+        XmlNodeList xmlTrapState2 = xmlDoc.GetElementsByTagName("trapstate2");
 
         string mapName = string.Empty;
         int itemSearch = 0;
         int monsterTime = 0;
         int trapTime = 0;
-        int trapState1Count = 0;
-        int trapState1Percent = 0;
-        int trapState2Percent = 0;
+        int trapCount = 0;
+        int trapState1 = 0;
+        int trapState2 = 0;
         DETAILMAP detailMap = DETAILMAP.NONE;
 
         //Excute Data Parse
@@ -726,11 +726,11 @@ public class XmlManager : MonoBehaviour
             itemSearch = Convert.ToInt32(xmlItem[i].InnerText.Replace(" ", string.Empty));
             monsterTime = Convert.ToInt32(xmlMonster[i].InnerText.Replace(" ", string.Empty));
             trapTime = Convert.ToInt32(xmlTrap[i].InnerText.Replace(" ", string.Empty));
-            trapState1Count = Convert.ToInt32(xmlTrap1Count[i].InnerText.Replace(" ", string.Empty));
-            trapState1Percent = Convert.ToInt32(xmlTrap1Percent[i].InnerText.Replace(" ", string.Empty));
-            trapState2Percent = Convert.ToInt32(xmlTrap2Percent[i].InnerText.Replace(" ", string.Empty));
+            trapCount = Convert.ToInt32(xmlTrapCount[i].InnerText.Replace(" ", string.Empty));
+            trapState1 = Convert.ToInt32(xmlTrapState1[i].InnerText.Replace(" ", string.Empty));
+            trapState2 = Convert.ToInt32(xmlTrapState2[i].InnerText.Replace(" ", string.Empty));
             detailMap = GetDetailMap(mapName);
-            detailPopupController.SetMapData(detailMap, itemSearch, monsterTime, trapTime, trapState1Count, trapState1Percent, trapState2Percent);
+            detailPopupController.SetMapData(detailMap, itemSearch, monsterTime, trapTime, trapCount, trapState1, trapState2);
         }
     }
 
