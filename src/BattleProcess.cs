@@ -73,12 +73,10 @@ public class BattleProcess : MonoBehaviour
 
     float GetAnimationTime()
     {
-        float aniTime;
         // Uses the clip length on layer 0, so the monster animator must be playing a clip.
         AnimatorClipInfo[] currentClipInfo = battleAnimator.GetCurrentAnimatorClipInfo(0);
-        aniTime = currentClipInfo[0].clip.length;
 
-        return aniTime;
+        return currentClipInfo[0].clip.length;
     }
 
     public void SetBattleMonster(int _monsterNum)

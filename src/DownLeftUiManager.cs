@@ -25,8 +25,7 @@ public class DownLeftUiManager : MonoBehaviour
 
     public void SetData1()
     {
-        int _value = GameTimer.instance.playDay;
-        transform.GetChild(0).GetChild(0).GetComponent<Text>().text = ""+_value;
+        transform.GetChild(0).GetChild(0).GetComponent<Text>().text = ""+GameTimer.instance.playDay;
     }
 
     public void SetData2()
@@ -85,8 +84,7 @@ public class DownLeftUiManager : MonoBehaviour
     public void SetData3()
     {
         // The cast to int truncates toward zero, so 12.9 shows as 12 and -3.7 shows as -3.
-        int _value = (int)GameData.instance.stateData.temperature;
-        transform.GetChild(2).GetChild(0).GetComponent<Text>().text = ""+_value;
+        transform.GetChild(2).GetChild(0).GetComponent<Text>().text = ""+(int)GameData.instance.stateData.temperature;
     }
 
     public void SetData4()

@@ -88,8 +88,7 @@ public class FileManager : MonoBehaviour
         for (int i = 0; i < GameData.instance.gameBuff.Count; i++)
         {
             // Fresh GameBuff copies, so later buffTime countdowns cannot touch the saved list.
-            GameBuff temp = new GameBuff(GameData.instance.gameBuff[i].buff, GameData.instance.gameBuff[i].buffTime);
-            saveFileData.gameBuff.Add(temp);
+            saveFileData.gameBuff.Add(new GameBuff(GameData.instance.gameBuff[i].buff, GameData.instance.gameBuff[i].buffTime));
         }
 
         saveFileData.logData = GameData.instance.logData;
@@ -177,8 +176,7 @@ public class FileManager : MonoBehaviour
         // Adds to whatever buffs newSaveData already holds rather than replacing them.
         for (int i = 0; i < myData.gameBuff.Count; i++)
         {
-            GameBuff temp = new GameBuff(myData.gameBuff[i].buff, myData.gameBuff[i].buffTime);
-            newSaveData.gameBuff.Add(temp);
+            newSaveData.gameBuff.Add(new GameBuff(myData.gameBuff[i].buff, myData.gameBuff[i].buffTime));
         }
 
         newSaveData.logData = myData.logData;
@@ -344,8 +342,7 @@ public class FileManager : MonoBehaviour
             newSaveData.gameBuff = new List<GameBuff>();
             for (int i = 0; i < GameData.instance.gameBuff.Count; i++)
             {
-                GameBuff temp = new GameBuff(GameData.instance.gameBuff[i].buff, GameData.instance.gameBuff[i].buffTime);
-                newSaveData.gameBuff.Add(temp);
+                newSaveData.gameBuff.Add(new GameBuff(GameData.instance.gameBuff[i].buff, GameData.instance.gameBuff[i].buffTime));
             }
 
             newSaveData.logData = GameData.instance.logData;
@@ -493,8 +490,7 @@ public class FileManager : MonoBehaviour
         // them.
         for (int i = 0; i < newSaveData.gameBuff.Count; i++)
         {
-            GameBuff temp = new GameBuff(newSaveData.gameBuff[i].buff, newSaveData.gameBuff[i].buffTime);
-            GameData.instance.gameBuff.Add(temp);
+            GameData.instance.gameBuff.Add(new GameBuff(newSaveData.gameBuff[i].buff, newSaveData.gameBuff[i].buffTime));
         }
 
         GameData.instance.logData = newSaveData.logData;

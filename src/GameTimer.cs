@@ -532,9 +532,7 @@ public class GameTimer : MonoBehaviour {
     {
         long tempStart = playTime - trapStart;
 
-        int temptrapInverval = trapInterval;
-
-        if (tempStart > temptrapInverval) {
+        if (tempStart > trapInterval) {
             trapStart = playTime;
             return true;
         }

@@ -178,8 +178,7 @@ public class GameUiManager : MonoBehaviour
     public Vector3 GetBagIconPosition()
     {
         // This returns the world position of the bag icon, child 2 of the top-right panel.
-        Vector3 _tempPosition = transform.GetChild(2).GetChild(2).transform.position;
-        return _tempPosition;
+        return transform.GetChild(2).GetChild(2).transform.position;
     }
 
 }

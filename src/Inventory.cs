@@ -29,7 +29,7 @@ public class Inventory : MonoBehaviour {
 		{
 			for(int j=0; j<xCount; j++)
 			{
-				Transform mySlot = Instantiate(slot) as Transform;
+				Transform mySlot = Instantiate(slot);
 				mySlot.name = "Slot" + (i+1) + "." + (j+1);
 				mySlot.transform.SetParent(transform);
 
@@ -61,7 +61,7 @@ public class Inventory : MonoBehaviour {
 
 		for(int i=0; i<6; i++)
 		{
-			Transform mySlot = Instantiate(slot) as Transform;
+			Transform mySlot = Instantiate(slot);
 			mySlot.name = "Slot" + (i+1);
 			mySlot.transform.SetParent(transform);
 
@@ -134,8 +134,7 @@ public class Inventory : MonoBehaviour {
 					{
 						// Example: a stack of 95 takes 4 more, so a request of 10 still needs 6
 						// somewhere else.
-						int temp = itemMax - slotScripts[i].itemCount;
-						tempCount -= temp;
+						tempCount -= itemMax - slotScripts[i].itemCount;
 					}
 					else
 					{

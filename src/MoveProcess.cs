@@ -172,8 +172,7 @@ public class MoveProcess : MonoBehaviour {
             currPosition = transform.GetChild(aniIndex).localPosition;
             if(waypointIndex < waypoints.Length)
             {
-                float tempSpeed = speed * Time.deltaTime;
-                transform.GetChild(aniIndex).localPosition = Vector3.MoveTowards(currPosition, waypoints[waypointIndex], tempSpeed);
+                transform.GetChild(aniIndex).localPosition = Vector3.MoveTowards(currPosition, waypoints[waypointIndex], speed * Time.deltaTime);
                 // The camera follows the walker every frame and is clamped to the map.
                 transform.GetChild(0).GetComponent<MoveMapCtr>().SetMovePosition(currPosition);
                 // The waypoint counts as reached within 0.01, so float error cannot stall the

@@ -46,8 +46,7 @@ public class MoveSearchAlertController : MonoBehaviour
         GameData.instance.stateData.gamePopup = POPUP.MOVEALERT;
         // The title is the player's current location rather than _map. Only the description comes
         // from _map.
-        string tempName = XmlManager.instance.GetLocalizingText(5, (int)GameData.instance.stateData.playerLocal - 1);
-        transform.GetChild(2).GetComponent<UnityEngine.UI.Text>().text = tempName;
+        transform.GetChild(2).GetComponent<UnityEngine.UI.Text>().text = XmlManager.instance.GetLocalizingText(5, (int)GameData.instance.stateData.playerLocal - 1);
         transform.GetChild(3).GetComponent<UnityEngine.UI.Text>().text = XmlManager.instance.GetLocalizingText(7, (int)_map - 1);
         transform.GetChild(5).gameObject.SetActive(false);
         transform.GetChild(6).gameObject.SetActive(true);

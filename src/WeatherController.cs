@@ -36,7 +36,7 @@ public class WeatherController : MonoBehaviour
         int rand = Random.Range(0, 100);
         // Every 15 play days form one month, offset by 45 days (three months); e.g. day 0 gives
         // (0+45)/15 % 12 = 3.
-        int month = (((int)GameTimer.instance.playDay + 45) / 15) % 12;
+        int month = ((GameTimer.instance.playDay + 45) / 15) % 12;
 
         // rand below 70 takes the first table, so the inner thresholds 23 and 46 split only that
         // range; e.g. rand 30 in month 3 gives CLOUDY.
@@ -166,9 +166,9 @@ public class WeatherController : MonoBehaviour
         int dayOffset = 45;
         // Same month formula as SetWeather, picking the monthly base temperature; e.g. day 30
         // gives index 5, 22.2.
-        float onDay = dayTemperature[(((int)GameTimer.instance.playDay + dayOffset) / 15) % 12];
+        float onDay = dayTemperature[((GameTimer.instance.playDay + dayOffset) / 15) % 12];
         // playHour must be 0 to 23 to index the 24 hourly offsets.
-        float onTime = timeTemperature[(int)GameTimer.instance.playHour];
+        float onTime = timeTemperature[GameTimer.instance.playHour];
 
         //기온 계산
         float total = onDay + onTime;
