@@ -117,32 +117,32 @@ public class BaseCampController : MonoBehaviour
 
         switch(_popupIndex)
         {
-            case 8:
+            case (int)POPUP.BAD:
                 popupName = POPUP.BAD;
                 level = GameData.instance.campData.badLevel + 1;
                 TutorialManager.instance.CheckTutorial(2);
                 break;
-            case 9:
+            case (int)POPUP.OVEN:
                 popupName = POPUP.OVEN;
                 level = GameData.instance.campData.ovenLevel + 1;
                 TutorialManager.instance.CheckTutorial(3);
                 break;
-            case 10:
+            case (int)POPUP.SEWING:
                 popupName = POPUP.SEWING;
                 level = GameData.instance.campData.sewingLevel + 1;
                 TutorialManager.instance.CheckTutorial(5);
                 break;
-            case 11:
+            case (int)POPUP.HOBBY:
                 popupName = POPUP.HOBBY;
                 level = GameData.instance.campData.hobbyLevel + 1;
                 TutorialManager.instance.CheckTutorial(7);
                 break;
-            case 12:
+            case (int)POPUP.WORKTABLE:
                 popupName = POPUP.WORKTABLE;
                 level = GameData.instance.campData.worktableLevel + 1;
                 TutorialManager.instance.CheckTutorial(4);
                 break;
-            case 13:
+            case (int)POPUP.STORAGE:
                 popupName = POPUP.STORAGE;
                 level = GameData.instance.campData.storageLevel + 1;
                 TutorialManager.instance.CheckTutorial(6);

@@ -260,7 +260,7 @@ public class BattleProcess : MonoBehaviour
         aniTime = 0;
         // Attack sounds cycle through 19 values starting at 19, so monster 20 reuses monster 1's
         // sound.
-        GlobalData.effectSound = (EFFECTSOUND)(19+monsterNum%19);
+        GlobalData.effectSound = (EFFECTSOUND)((int)EFFECTSOUND.MOB00+monsterNum%19);
     }
 
     private void PlayerAttack()

@@ -62,13 +62,13 @@ public class Camp2Controller : MonoBehaviour
 
         switch(_popupIndex)
         {
-            case 8:
+            case (int)POPUP.BAD:
                 popupName = POPUP.BAD;
                 level = GameData.instance.campData.badLevel + 1;
                 TutorialManager.instance.CheckTutorial(2);
                 break;
 
-            case 13:
+            case (int)POPUP.STORAGE:
                 popupName = POPUP.STORAGE;
                 level = GameData.instance.campData.storageLevel + 1;
                 TutorialManager.instance.CheckTutorial(6);

@@ -169,7 +169,7 @@ public class HungerPopupController : MonoBehaviour
             transform.GetChild(10).GetChild(1).gameObject.SetActive(true);
             // The text key depends on the ABILITY value: value-10+49, so an ABILITY of 10 reads
             // key 49.
-            transform.GetChild(4).GetChild(0).GetChild(0).GetComponent<Text>().text = XmlManager.instance.GetLocalizingText(1, (int)buffState[_btnNum]-10+49);
+            transform.GetChild(4).GetChild(0).GetChild(0).GetComponent<Text>().text = XmlManager.instance.GetLocalizingText(1, (int)buffState[_btnNum]-(int)ABILITY.DEBUFFNOAPPETITE+49);
         }
         else // (연속으로 같은 아이콘을 클릭한 경우) 클릭된 버프 아이콘에 대한 설명을 출력을 차단시키고 배고품에 대한 설명을 다시 출력함
         {

@@ -18,7 +18,7 @@ public class InvenController : MonoBehaviour
     {
         if (GameData.instance.stateData.gameState == GAMESTATE.DETAILEMAP)
         {
-            if ((int)GameData.instance.stateData.playerLocal > 1) // 말 목장 전장 메인큐비는 이 기능 막음.
+            if ((int)GameData.instance.stateData.playerLocal > (int)DETAILMAP.BASECAMP) // 말 목장 전장 메인큐비는 이 기능 막음.
             {
                 transform.GetChild(5).gameObject.SetActive(true);
                 transform.GetChild(6).gameObject.SetActive(true);
@@ -31,7 +31,7 @@ public class InvenController : MonoBehaviour
     {
         if (GameData.instance.stateData.gameState == GAMESTATE.DETAILEMAP)
         {
-            if ((int)GameData.instance.stateData.playerLocal > 1) // 말 목장 전장 메인큐비는 이 기능 막음.
+            if ((int)GameData.instance.stateData.playerLocal > (int)DETAILMAP.BASECAMP) // 말 목장 전장 메인큐비는 이 기능 막음.
             {
                 transform.GetChild(5).gameObject.SetActive(false);
                 transform.GetChild(6).gameObject.SetActive(false);

@@ -128,7 +128,7 @@ public class Inventory : MonoBehaviour {
 			{
 				// Non-stacking matching items are skipped, so they count as fitting only if an
 				// empty slot appears before the loop ends.
-				if((int)slotScripts[i].item.itemType < 3)
+				if(slotScripts[i].item.itemType < ITEMTYPE.WEAPON)
 				{
 					if(slotScripts[i].itemCount + _itemCount > itemMax)
 					{
@@ -184,7 +184,7 @@ public class Inventory : MonoBehaviour {
 			//이미 적용된 슬롯
 			else if(slotScripts[i].itemIndex == _itemNum)
 			{
-				if((int)slotScripts[i].item.itemType < 3)
+				if(slotScripts[i].item.itemType < ITEMTYPE.WEAPON)
 				{
 					//아이템 최대 갯수 표현 했을때
 					if(slotScripts[i].itemCount + _itemCount > itemMax)
@@ -357,7 +357,7 @@ public class Inventory : MonoBehaviour {
 			_slot.transform.GetChild(0).GetComponent<Image>().sprite = Resources.Load<Sprite>("item/"+_slot.item.itemImage);
 
 			//아이템 갯수 표시(장비류 이외)
-			if((int)_slot.item.itemType >= 3)
+			if(_slot.item.itemType >= ITEMTYPE.WEAPON)
 			{
 				_slot.transform.GetChild(0).GetChild(0).gameObject.SetActive(false);
 			}

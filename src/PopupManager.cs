@@ -43,27 +43,27 @@ public class PopupManager : MonoBehaviour
 
         switch (_popupIndex)
         {
-            case 8:
+            case (int)POPUP.BAD:
                 popup = POPUP.BAD;
                 level = GameData.instance.campData.badLevel + 1;
                 break;
-            case 9:
+            case (int)POPUP.OVEN:
                 popup = POPUP.OVEN;
                 level = GameData.instance.campData.ovenLevel + 1;
                 break;
-            case 10:
+            case (int)POPUP.SEWING:
                 popup = POPUP.SEWING;
                 level = GameData.instance.campData.sewingLevel + 1;
                 break;
-            case 11:
+            case (int)POPUP.HOBBY:
                 popup = POPUP.HOBBY;
                 level = GameData.instance.campData.hobbyLevel + 1;
                 break;
-            case 12:
+            case (int)POPUP.WORKTABLE:
                 popup = POPUP.WORKTABLE;
                 level = GameData.instance.campData.worktableLevel + 1;
                 break;
-            case 13:
+            case (int)POPUP.STORAGE:
                 popup = POPUP.STORAGE;
                 level = GameData.instance.campData.storageLevel + 1;
                 break;

@@ -140,7 +140,7 @@ public class Slot : MonoBehaviour, IPointerClickHandler, IDragHandler, IPointerE
 					{
 						// Only types 3 and above (gear) can be dropped into gear, and only into
 						// the slot whose number matches the type.
-						if((int)item.itemType >= 3)
+						if(item.itemType >= ITEMTYPE.WEAPON)
 						{
 							//아이템 타입과 맞는 슬롯인지
 							switch(item.itemType)

@@ -259,7 +259,7 @@ public class StaminaPopupController : MonoBehaviour
                 this.transform.GetChild(10).GetChild(1).gameObject.SetActive(true);
             }
             //버프설명 적용
-            this.transform.GetChild(4).GetChild(0).GetChild(0).GetComponent<Text>().text = XmlManager.instance.GetLocalizingText(1, (int)buffState[_btnNum] - 10 + 49);
+            this.transform.GetChild(4).GetChild(0).GetChild(0).GetComponent<Text>().text = XmlManager.instance.GetLocalizingText(1, (int)buffState[_btnNum] - (int)ABILITY.DEBUFFNOAPPETITE + 49);
         }
         //현재 활성화된 버튼 
         else

@@ -98,7 +98,7 @@ public class StoragePopupController : MonoBehaviour {
 			}
 			else
 			{
-				transform.parent.GetComponent<PopupManager>().ClickUpgrade(13);
+				transform.parent.GetComponent<PopupManager>().ClickUpgrade((int)POPUP.STORAGE);
 				return;
 			}
 			break;
@@ -117,7 +117,7 @@ public class StoragePopupController : MonoBehaviour {
 			}
 			else
 			{
-				transform.parent.GetComponent<PopupManager>().ClickUpgrade(13);
+				transform.parent.GetComponent<PopupManager>().ClickUpgrade((int)POPUP.STORAGE);
 				return;
 			}
 			break;

@@ -38,7 +38,7 @@ public class TrapMessageAlertController : MonoBehaviour
         // Localized entries for trap states start at key 8 in table 1, so state 0 reads key 8.
         transform.GetChild(0).GetChild(9).GetComponent<Text>().text = XmlManager.instance.GetLocalizingText(1,_state + 8);
         // Maps the debuff's enum value to key (value - 10 + 24); an enum value of 10 reads key 24.
-        transform.GetChild(0).GetChild(8).GetComponent<Text>().text = XmlManager.instance.GetLocalizingText(1, (int)_debuff - 10 + 24);
+        transform.GetChild(0).GetChild(8).GetComponent<Text>().text = XmlManager.instance.GetLocalizingText(1, (int)_debuff - (int)ABILITY.DEBUFFNOAPPETITE + 24);
     }
     
     void Update()
